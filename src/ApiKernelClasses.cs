@@ -33,18 +33,18 @@ public class CncJointConfig
 
         // The layout is packed: one name byte at 0, then doubles from offset 5 in 8-byte steps up
         // to 85, so 93 bytes are read.
-        Name = (sbyte)*((SByte*)data + 0);
-        Resolution = (double)*((double*)((IntPtr)data + 5));
-        PositiveLimit = (double)*((double*)((IntPtr)data + 13));
-        NegativeLimit = (double)*((double*)((IntPtr)data + 21));
-        MaxVelocity = (double)*((double*)((IntPtr)data + 29));
-        MaxAcceleration = (double)*((double*)((IntPtr)data + 37));
-        HomeVelocity = (double)*((double*)((IntPtr)data + 45));
-        HomePosition = (double)*((double*)((IntPtr)data + 53));
-        BackLash = (double)*((double*)((IntPtr)data + 61));
-        LowSpeedJogPercent = (double)*((double*)((IntPtr)data + 69));
-        MedSpeedJogPercent = (double)*((double*)((IntPtr)data + 77));
-        HighSpeedJogPercent = (double)*((double*)((IntPtr)data + 85));
+        Name = *((SByte*)data);
+        Resolution = *((double*)((IntPtr)data + 5));
+        PositiveLimit = *((double*)((IntPtr)data + 13));
+        NegativeLimit = *((double*)((IntPtr)data + 21));
+        MaxVelocity = *((double*)((IntPtr)data + 29));
+        MaxAcceleration = *((double*)((IntPtr)data + 37));
+        HomeVelocity = *((double*)((IntPtr)data + 45));
+        HomePosition = *((double*)((IntPtr)data + 53));
+        BackLash = *((double*)((IntPtr)data + 61));
+        LowSpeedJogPercent = *((double*)((IntPtr)data + 69));
+        MedSpeedJogPercent = *((double*)((IntPtr)data + 77));
+        HighSpeedJogPercent = *((double*)((IntPtr)data + 85));
 
         return eCncRC.CNC_RC_OK;
     }
@@ -89,11 +89,11 @@ public class CncTool
 {
     public unsafe CncTool(CNC_TOOL_DATA* data)
     {
-        id = (int)*((int*)data);
-        zOffset = (double)*((double*)((IntPtr)data + 92));
-        xOffset = (double)*((double*)((IntPtr)data + 100));
-        orientation = (int)*((int*)((IntPtr)data + 108));
-        diameter = (double)*((double*)((IntPtr)data + 84));
+        id = *((int*)data);
+        zOffset = *((double*)((IntPtr)data + 92));
+        xOffset = *((double*)((IntPtr)data + 100));
+        orientation = *((int*)((IntPtr)data + 108));
+        diameter = *((double*)((IntPtr)data + 84));
         description = new string((SByte*)((IntPtr)data + 4));
     }
     public CncTool()
@@ -145,57 +145,57 @@ public class CncMachineConfig
         setupPassword = new string((SByte*)d + 148);
         language = (eCncLangType)(*((int*)((IntPtr)d + 236)));
         machineType = (eCncMachineType)(*((int*)((IntPtr)d + 96)));
-        diameterProgramming = (int)*((int*)((IntPtr)d + 100));
-        absoluteCenterCoords = (int)*((int*)((IntPtr)d + 104));
-        simpleZeroing = (int)*((int*)((IntPtr)d + 108));
+        diameterProgramming = *((int*)((IntPtr)d + 100));
+        absoluteCenterCoords = *((int*)((IntPtr)d + 104));
+        simpleZeroing = *((int*)((IntPtr)d + 108));
         comPortName = new string((SByte*)((IntPtr)d + 240));
-        scanEthernet = (int)*((int*)((IntPtr)d + 260));
+        scanEthernet = *((int*)((IntPtr)d + 260));
         favoriteEditor = new string((SByte*)((IntPtr)d + 264));
-        endOfStrokeInputSenseLevel = (int)*((int*)((IntPtr)d + 1048));
-        useXHomeinputForAllAxes = (int)*((int*)((IntPtr)d + 1052));
-        homeIsEstopAfterHomingAllAxes = (int)*((int*)((IntPtr)d + 1060));
-        EStopInputSenseLevel1 = (int)*((int*)((IntPtr)d + 1064));
-        EStopInputSenseLevel2 = (int)*((int*)((IntPtr)d + 1068));
-        extErrorInputSenseLevel = (int)*((int*)((IntPtr)d + 1072));
+        endOfStrokeInputSenseLevel = *((int*)((IntPtr)d + 1048));
+        useXHomeinputForAllAxes = *((int*)((IntPtr)d + 1052));
+        homeIsEstopAfterHomingAllAxes = *((int*)((IntPtr)d + 1060));
+        EStopInputSenseLevel1 = *((int*)((IntPtr)d + 1064));
+        EStopInputSenseLevel2 = *((int*)((IntPtr)d + 1068));
+        extErrorInputSenseLevel = *((int*)((IntPtr)d + 1072));
         // Three axis options are read as consecutive ints from offset 1100.
         abcAxisOption = new int[3];
         for (int i = 0; i < 3; i++)
-            abcAxisOption[i] = (int)(*((int*)((IntPtr)d + 1100) + i));
+            abcAxisOption[i] = *((int*)((IntPtr)d + 1100) + i);
         // The interpolation time is read from 2318, but Set always writes 0.01 there whatever this
         // field holds.
-        interpolationTime = (double)*((double*)((IntPtr)d + 2318));
+        interpolationTime = *((double*)((IntPtr)d + 2318));
         watchLoadFileName = new string((SByte*)((IntPtr)d + 2334));
-        watchFileChanged = (int)*((int*)((IntPtr)d + 2594));
-        watchAutoLoad = (int)*((int*)((IntPtr)d + 2598));
-        watchAutoRun = (int)*((int*)((IntPtr)d + 2602));
+        watchFileChanged = *((int*)((IntPtr)d + 2594));
+        watchAutoLoad = *((int*)((IntPtr)d + 2598));
+        watchAutoRun = *((int*)((IntPtr)d + 2602));
         macroFile = new string((SByte*)((IntPtr)d + 2606));
         initialString = new string((SByte*)((IntPtr)d + 2866));
-        invertJogKeysX = (int)*((int*)((IntPtr)d + 3125));
-        invertJogKeysY = (int)*((int*)((IntPtr)d + 3129));
-        invertJogKeysZ = (int)*((int*)((IntPtr)d + 3133));
-        noHaltForToolChange = (int)*((int*)((IntPtr)d + 13137));
-        spindleRampUpTime = (double)*((double*)((IntPtr)d + 13141));
-        proportionalRampUpTime = (int)*((int*)((IntPtr)d + 13149));
-        spindleNmax = (double)*((double*)((IntPtr)d + 13153));
-        spindleNmin = (double)*((double*)((IntPtr)d + 13161));
-        spindleUseRPMSensor = (int)*((int*)((IntPtr)d + 13169));
-        spindleShowRPM = (int)*((int*)((IntPtr)d + 13173));
-        showTerms = (int)*((int*)((IntPtr)d + 13185));
-        mandatoryHoming = (int)*((int*)((IntPtr)d + 13537));
-        showStartupScreen = (int)*((int*)((IntPtr)d + 13189));
-        controllerTimerDividerIndex = (int)*((int*)((IntPtr)d + 13197));
-        heightProbePresent = (int)*((int*)((IntPtr)d + 13205));
-        heightProbeOffset = (double)*((double*)((IntPtr)d + 13209));
-        handwheelCountPerRev = (int)*((int*)((IntPtr)d + 13217));
-        handwheelX1VelMode = (int)*((int*)((IntPtr)d + 13229));
-        handwheelX10VelMode = (int)*((int*)((IntPtr)d + 13233));
-        handwheelX100VelMode = (int)*((int*)((IntPtr)d + 13237));
-        useHandWheelForFeedOverride = (int)*((int*)((IntPtr)d + 13241));
-        storeProbeTouchPoints = (int)*((int*)((IntPtr)d + 13245));
+        invertJogKeysX = *((int*)((IntPtr)d + 3125));
+        invertJogKeysY = *((int*)((IntPtr)d + 3129));
+        invertJogKeysZ = *((int*)((IntPtr)d + 3133));
+        noHaltForToolChange = *((int*)((IntPtr)d + 13137));
+        spindleRampUpTime = *((double*)((IntPtr)d + 13141));
+        proportionalRampUpTime = *((int*)((IntPtr)d + 13149));
+        spindleNmax = *((double*)((IntPtr)d + 13153));
+        spindleNmin = *((double*)((IntPtr)d + 13161));
+        spindleUseRPMSensor = *((int*)((IntPtr)d + 13169));
+        spindleShowRPM = *((int*)((IntPtr)d + 13173));
+        showTerms = *((int*)((IntPtr)d + 13185));
+        mandatoryHoming = *((int*)((IntPtr)d + 13537));
+        showStartupScreen = *((int*)((IntPtr)d + 13189));
+        controllerTimerDividerIndex = *((int*)((IntPtr)d + 13197));
+        heightProbePresent = *((int*)((IntPtr)d + 13205));
+        heightProbeOffset = *((double*)((IntPtr)d + 13209));
+        handwheelCountPerRev = *((int*)((IntPtr)d + 13217));
+        handwheelX1VelMode = *((int*)((IntPtr)d + 13229));
+        handwheelX10VelMode = *((int*)((IntPtr)d + 13233));
+        handwheelX100VelMode = *((int*)((IntPtr)d + 13237));
+        useHandWheelForFeedOverride = *((int*)((IntPtr)d + 13241));
+        storeProbeTouchPoints = *((int*)((IntPtr)d + 13245));
         probeTouchPointFileName = new string((SByte*)((IntPtr)d + 13249));
-        probeBeep = (int)*((int*)((IntPtr)d + 13509));
-        useLAF = (int)*((int*)((IntPtr)d + 13525));
-        lafAngle = (double)*((double*)((IntPtr)d + 13529));
+        probeBeep = *((int*)((IntPtr)d + 13509));
+        useLAF = *((int*)((IntPtr)d + 13525));
+        lafAngle = *((double*)((IntPtr)d + 13529));
 
         kinematicsDLLName = new string((SByte*)((IntPtr)d + 2050));
     }
@@ -423,8 +423,8 @@ public class CncIOPort
     public unsafe CncIOPort(CNC_IO_PORT_STS* d)
     {
         ioId = (eCncIOID)(*((int*)d));
-        invert = (int)*((int*)d + 1);
-        value = (int)*((int*)d + 2);
+        invert = *((int*)d + 1);
+        value = *((int*)d + 2);
     }
 
     public eCncIOID ioId;
@@ -440,11 +440,11 @@ public class CncJointStatus
 {
     public unsafe CncJointStatus(CNC_JOINT_STS* d)
     {
-        jointIndex = (sbyte)*((SByte*)d);
+        jointIndex = *((SByte*)d);
         state = (eCncJointState)(*((Int32*)((IntPtr)d + 1)));
-        errorWord = (int)*((Int32*)((IntPtr)d + 5));
-        position = (double)*((double*)((IntPtr)d + 9));
-        maxPositionError = (double)*((double*)((IntPtr)d + 25));
+        errorWord = *((Int32*)((IntPtr)d + 5));
+        position = *((double*)((IntPtr)d + 9));
+        maxPositionError = *((double*)((IntPtr)d + 25));
         // Any nonzero native value counts as true.
         isHomed = *((Int32*)((IntPtr)d + 33)) != 0;
         homeSensorStatus = *((Int32*)((IntPtr)d + 37)) != 0;
@@ -486,12 +486,12 @@ public class CncPosFifoData
 {
     public unsafe CncPosFifoData(CNC_POS_FIFO_DATA* d)
     {
-        x = (double)*((double*)d);
-        y = (double)*((double*)((IntPtr)d + 8));
-        z = (double)*((double*)((IntPtr)d + 16));
-        a = (double)*((double*)((IntPtr)d + 24));
-        b = (double)*((double*)((IntPtr)d + 32));
-        c = (double)*((double*)((IntPtr)d + 40));
+        x = *((double*)d);
+        y = *((double*)((IntPtr)d + 8));
+        z = *((double*)((IntPtr)d + 16));
+        a = *((double*)((IntPtr)d + 24));
+        b = *((double*)((IntPtr)d + 32));
+        c = *((double*)((IntPtr)d + 40));
         type = (eCncMoveType)(*((Int32*)((IntPtr)d + 48)));
     }
     /// <summary>
@@ -525,10 +525,10 @@ public class CncGraphFifoData
         pos = new CncPosition();
 
         type = (eCncMoveType)(*((Int32*)((IntPtr)d + 52)));
-        pos.x = (double)*((double*)((IntPtr)d + 4));
-        pos.y = (double)*((double*)((IntPtr)d + 12));
-        pos.z = (double)*((double*)((IntPtr)d + 20));
-        pos.a = (double)*((double*)((IntPtr)d + 28));
+        pos.x = *((double*)((IntPtr)d + 4));
+        pos.y = *((double*)((IntPtr)d + 12));
+        pos.z = *((double*)((IntPtr)d + 20));
+        pos.a = *((double*)((IntPtr)d + 28));
         pos.b = 0.0;
         pos.c = 0.0;
     }
