@@ -34,8 +34,7 @@ namespace Cnc
             CNC_RC rc = CncApi.CncConnectServer(iniFileNameS);
             // The buffer came from StringToHGlobalAnsi, so FreeHGlobal has to release it, and only
             // after the native call has returned.
-            IntPtr t = new IntPtr((void*)iniFileNameS);
-            Marshal.FreeHGlobal(t);
+            Marshal.FreeHGlobal((IntPtr)iniFileNameS);
 
             // The native and managed result codes are cast directly, so their numeric values have
             // to stay the same.
@@ -52,7 +51,7 @@ namespace Cnc
         {
             // Any nonzero native value counts as true. The U1 attribute returns it to COM as a
             // one-byte boolean.
-            return (Boolean)(CncApi.CncIsServerConnected() != 0);
+            return (CncApi.CncIsServerConnected() != 0);
         }
 
         virtual unsafe public String GetSetupPassword()
@@ -80,7 +79,7 @@ namespace Cnc
 
         virtual public Int32 GetMachineType()
         {
-            return (Int32)CncApi.CncGetMachineType();
+            return CncApi.CncGetMachineType();
         }
 
         virtual public Int32 GetControllerConnectionNrOfItems()
@@ -90,14 +89,9 @@ namespace Cnc
 
         virtual unsafe public String GetControllerConnectionItem(Int32 itemNumber)
         {
-            String connectionItem;
-            sbyte* connectionItemS = CncApi.CncGetControllerConnectionItem(itemNumber);
-
             // new String(sbyte*) copies the native null-terminated ANSI text into a managed
             // string. A null pointer gives an empty string.
-            connectionItem = new String(connectionItemS);
-
-            return connectionItem;
+            return new String(CncApi.CncGetControllerConnectionItem(itemNumber));
         }
 
         virtual unsafe public eCncRC SetMachineConfig(CncMachineConfig c)
@@ -124,13 +118,11 @@ namespace Cnc
 
         virtual public CncJointConfig GetJointConfig(Int32 joint)
         {
-            CncJointConfig jointConfig = null;
+            CncJointConfig jointConfig = new CncJointConfig();
 
-            jointConfig = new CncJointConfig();
-          
             // Get fills the object for this joint. The native call is inside CncJointConfig.
             jointConfig.Get(joint);
-            
+
             return jointConfig;
         }
 
@@ -155,9 +147,7 @@ namespace Cnc
 
         virtual public eCncRC SaveIniFile()
         {
-            CNC_RC rc = CncApi.CncStoreIniFile(1);
-
-            return ((eCncRC)rc);
+            return (eCncRC)CncApi.CncStoreIniFile(1);
         }
 
         virtual public void ReInitialize()
@@ -297,14 +287,11 @@ namespace Cnc
 
         virtual unsafe public String GetStateText()
         {
-            String status;
             // The state is read once and that value is used for the text lookup, so the text
             // matches the state that was read here and not a later GetState call.
-            Int32  state = (Int32)CncApi.CncGetState();
+            Int32 state = CncApi.CncGetState();
 
-            status = new String(CncApi.CncGetStateText(state));
-
-            return status;
+            return new String(CncApi.CncGetStateText(state));
         }
 
         virtual public Int32 GetCurInterpreterLine()
@@ -413,8 +400,7 @@ namespace Cnc
             // buffer must be freed only after CncSearchLine returns.
             sbyte* pSubroutineS = (sbyte*)Marshal.StringToHGlobalAnsi(pSubroutine).ToPointer();
             CNC_RC rc = CncApi.CncSearchLine(lineNr, pSubroutineS);
-            IntPtr t = new IntPtr((void*)pSubroutineS);
-            Marshal.FreeHGlobal(t);
+            Marshal.FreeHGlobal((IntPtr)pSubroutineS);
 
             return (eCncRC)rc;
         }
@@ -456,8 +442,7 @@ namespace Cnc
             // call.
             sbyte* textS = (sbyte*)Marshal.StringToHGlobalAnsi(text).ToPointer();
             CNC_RC rc = CncApi.CncRunSingleLine(textS);
-            IntPtr t = new IntPtr((void*)textS);
-            Marshal.FreeHGlobal(t);
+            Marshal.FreeHGlobal((IntPtr)textS);
 
             return (eCncRC)rc;
         }
