@@ -98,12 +98,12 @@ namespace Cnc
         {
             // The values from c are written into the structure the native side returns, so the
             // change is made in place there. This method never calls SaveIniFile.
-            CNC_MACHINE_CONFIG* t = CncApi.CncGetConfig();
+            CNC_MACHINE_CONFIG* config = CncApi.CncGetConfig();
             eCncRC rc;
 
-            if (t != null)
+            if (config != null)
             {
-                c.Set(t);
+                c.Set(config);
                 rc = eCncRC.CNC_RC_OK;
             }
             else
@@ -128,18 +128,18 @@ namespace Cnc
 
         virtual unsafe public eCncRC SetJointConfig(Int32 joint, CncJointConfig c)
         {
-            CNC_JOINT_CFG* t = CncApi.CncGetJointCfg(joint);
+            CNC_JOINT_CFG* cfg = CncApi.CncGetJointCfg(joint);
             eCncRC rc;
 
             // A null joint structure returns an error and leaves both c and the native data
             // unchanged.
-            if (t == null)
+            if (cfg == null)
             {
                 rc = eCncRC.CNC_RC_ERR;
             }
             else
             {
-                c.Set(t);
+                c.Set(cfg);
                 rc = eCncRC.CNC_RC_OK;
             }
             return rc;
