@@ -31,7 +31,7 @@ namespace Cnc.Tests
         [Fact]
         public void ToolRoundTripsAndCutsDescription()
         {
-            IntPtr p = Alloc(112);
+            IntPtr p = Alloc(sizeof(CNC_TOOL_DATA));
             CncTool tool = new CncTool();
             tool.id = 7;
             tool.zOffset = 1.25;
@@ -54,7 +54,7 @@ namespace Cnc.Tests
         [Fact]
         public void LogMessageReadsRecord()
         {
-            IntPtr p = Alloc(636);
+            IntPtr p = Alloc(sizeof(CNC_LOG_MESSAGE));
             Marshal.WriteInt32(p, 0, (Int32)eCncRC.CNC_RC_ERR_PAR);
             Marshal.WriteInt32(p, 4, 2);
             Marshal.WriteInt32(p, 8, 17);
@@ -88,7 +88,7 @@ namespace Cnc.Tests
         [Fact]
         public void PositionsReadRecords()
         {
-            IntPtr p = Alloc(56);
+            IntPtr p = Alloc(sizeof(CNC_GRAPH_FIFO_DATA));
             PutDoubles(p, 0, 1.0, 2.0, 3.0, 4.0, 5.0, 6.0);
             Marshal.WriteInt32(p, 48, 3);
 
